@@ -892,6 +892,9 @@ namespace ZaldeLix
         }
         private void Load_battery_info()
         {
+            // The setter takes the charge from Power, for estimated_charge_remaining in windows_info.
+            Battery_power_percent = Power.BatteryLifePercent * 100;
+
             ManagementObjectSearcher WmiSerachPattern = new ManagementObjectSearcher("SELECT * FROM Win32_Battery");
             ManagementObjectCollection WmiSerachResult = WmiSerachPattern.Get();
 
