@@ -484,7 +484,7 @@ namespace ZaldeLix
         public float Battery_power_percent
         {
             get { return Battery_power_percent_value; }
-            set { Battery_power_percent_value = Power.BatteryLifePercent * 100; }
+            set { Battery_power_percent_value = value; }
         }
         public object Estimated_run_time
         {
@@ -521,23 +521,23 @@ namespace ZaldeLix
 
             String Outgoing_XML = null;
 
-            Outgoing_XML += "secret=" + ZaldeLix.Properties.Settings.Default.Secret_key;
-            Outgoing_XML += "&petname=" + ZaldeLix.Properties.Settings.Default.Server_petname;
-            Outgoing_XML += "&email=" + ZaldeLix.Properties.Settings.Default.Contact_e_mail;
-            Outgoing_XML += "&agent_version=" + System.Windows.Forms.Application.ProductVersion;
-            Outgoing_XML += "&company=" + ZaldeLix.Properties.Settings.Default.Company_name;
-            Outgoing_XML += "&host=" + ZaldeLix.Properties.Settings.Default.Server_host;
-            Outgoing_XML += "&cpu=" + To_Base_64("{\"cpu_used\": " + Fix_decimal_point(CPU_last_value) + ", \"cpu_user\": 0, \"cpu_system\": " + Fix_decimal_point(CPU_last_value) + ", \"cpu_free\": " + Fix_decimal_point(100 - CPU_last_value) + "}");
+            Outgoing_XML += "secret=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Secret_key);
+            Outgoing_XML += "&petname=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Server_petname);
+            Outgoing_XML += "&email=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Contact_e_mail);
+            Outgoing_XML += "&agent_version=" + Uri.EscapeDataString(System.Windows.Forms.Application.ProductVersion);
+            Outgoing_XML += "&company=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Company_name);
+            Outgoing_XML += "&host=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Server_host);
+            Outgoing_XML += "&cpu=" + Uri.EscapeDataString(To_Base_64("{\"cpu_used\": " + Fix_decimal_point(CPU_last_value) + ", \"cpu_user\": 0, \"cpu_system\": " + Fix_decimal_point(CPU_last_value) + ", \"cpu_free\": " + Fix_decimal_point(100 - CPU_last_value) + "}"));
 
-            Outgoing_XML += "&server_uptime=" + Format_time_to_Brilerix_format(Get_server_uptime());
+            Outgoing_XML += "&server_uptime=" + Uri.EscapeDataString(Format_time_to_Brilerix_format(Get_server_uptime()));
 
-            Outgoing_XML += "&memory=" + To_Base_64("{\"mem_used\": " + Fix_decimal_point(RAM_last_value) + ", \"mem_user\": 0, \"mem_system\": " + Fix_decimal_point(RAM_last_value) + ", \"mem_free\": " + Fix_decimal_point(100 - RAM_last_value) + "}");
+            Outgoing_XML += "&memory=" + Uri.EscapeDataString(To_Base_64("{\"mem_used\": " + Fix_decimal_point(RAM_last_value) + ", \"mem_user\": 0, \"mem_system\": " + Fix_decimal_point(RAM_last_value) + ", \"mem_free\": " + Fix_decimal_point(100 - RAM_last_value) + "}"));
 
-            Outgoing_XML += "&loadavg=" + To_Base_64("{\"load_one\": 0, \"load_five\": 0, \"load_fifteen\": 0}");
+            Outgoing_XML += "&loadavg=" + Uri.EscapeDataString(To_Base_64("{\"load_one\": 0, \"load_five\": 0, \"load_fifteen\": 0}"));
 
-            Outgoing_XML += "&OS=" + To_Base_64("{\"version\": (\"" + Operation_system_version + "\",\"" + Operation_system_architecture + "\"),\"cpu_cores\": " + CPU_cores + ",\"machine\": \"" + CPU_architecture + "\",\"processor\": \"" + CPU_type + "\",\"platform\": \"" + Platform + "\"}");
+            Outgoing_XML += "&OS=" + Uri.EscapeDataString(To_Base_64("{\"version\": (\"" + Operation_system_version + "\",\"" + Operation_system_architecture + "\"),\"cpu_cores\": " + CPU_cores + ",\"machine\": \"" + CPU_architecture + "\",\"processor\": \"" + CPU_type + "\",\"platform\": \"" + Platform + "\"}"));
 
-            Outgoing_XML += "&windows_info=" + To_Base_64("{\"battery_status\": " + Battery_status + ", \"design_capacity\": " + Design_capacity + ", \"estimated_charge_remaining\": " + Battery_power_percent + ",\"estimated_run_time\": " + Estimated_run_time + ",\"full_charge_capacity\": " + Full_charge_capacity + ",\"time_on_battery\": " + Time_on_battery + ",\"time_to_full_charge\": " + Time_to_full_charge + "}");;
+            Outgoing_XML += "&windows_info=" + Uri.EscapeDataString(To_Base_64("{\"battery_status\": " + Battery_status + ", \"design_capacity\": " + Design_capacity + ", \"estimated_charge_remaining\": " + Battery_power_percent + ",\"estimated_run_time\": " + Estimated_run_time + ",\"full_charge_capacity\": " + Full_charge_capacity + ",\"time_on_battery\": " + Time_on_battery + ",\"time_to_full_charge\": " + Time_to_full_charge + "}"));;
 
             Outgoing_XML += "&networktraffic=";
             Network_Download_Now_Each_Interface += "{";
@@ -551,7 +551,7 @@ namespace ZaldeLix
                     }
                     catch
                     {
-                         Network_Download_Now_Each_Interface += "'en0': (0, 0), ";
+                         Network_Download_Now_Each_Interface += "'en" + Network_interface_ID + "': (0, 0), ";
                     }
                 }
                 else
@@ -561,7 +561,7 @@ namespace ZaldeLix
             }
              Network_Download_Now_Each_Interface += "'all': (" + (uint)Network_Download_Last_value_all + ", " + (uint)Network_Upload_Last_value_all + ")}";
 
-            Outgoing_XML += To_Base_64(Network_Download_Now_Each_Interface);
+            Outgoing_XML += Uri.EscapeDataString(To_Base_64(Network_Download_Now_Each_Interface));
 
             byte[] Data_Bytes = System.Text.Encoding.UTF8.GetBytes(Outgoing_XML);
 
@@ -572,15 +572,16 @@ namespace ZaldeLix
             try
             {
                 // Open data steam and write the request buffer
-                Stream Request_stream = HTTP_web_request.GetRequestStream();
-                Request_stream.Write(Data_Bytes, 0, Data_Bytes.Length);
-                Request_stream.Close();
+                using (Stream Request_stream = HTTP_web_request.GetRequestStream())
+                {
+                    Request_stream.Write(Data_Bytes, 0, Data_Bytes.Length);
+                }
 
                 // Verify the request response
                 using (WebResponse HTTP_web_response = HTTP_web_request.GetResponse())
                 {
                     // Stream the response into an XML document
-                    Request_stream = HTTP_web_response.GetResponseStream();
+                    Stream Request_stream = HTTP_web_response.GetResponseStream();
                     StreamReader Response_stream = new StreamReader(Request_stream);
                     String Incoming_xml = Response_stream.ReadToEnd();
                     switch (Incoming_xml)
@@ -726,15 +727,15 @@ namespace ZaldeLix
                 Minutes = Seconds / 60;
                 Seconds = Seconds - (Minutes * 60);
             }
-            if (Hours >= 1)
+            if (Hours >= 1 || Days >= 1)
             {
                 if (Days >= 1)
                 {
-                    Composition = Inflection((uint)Days, " day") + ", " + Hours + ":" + Minutes;
+                    Composition = Inflection((uint)Days, " day") + ", " + Hours + ":" + Minutes.ToString("00");
                 }
                 else
                 {
-                    Composition = Hours + ":" + Minutes;
+                    Composition = Hours + ":" + Minutes.ToString("00");
                 }
             }
             else
@@ -784,16 +785,18 @@ namespace ZaldeLix
 
             Load_Creditials();
             Load_battery_info();
-            if (!Data_sender.IsBusy)
-            {
-                Data_sender.RunWorkerAsync();
-            }
 
             Display_IP_addresses();
             Display_CPU();
             Display_RAM();
             Display_harddisk();
             Display_network();
+            // Started once Display_network has refilled the per-interface lists that it sends,
+            // so that it does not read them while they are cleared and refilled.
+            if (!Data_sender.IsBusy)
+            {
+                Data_sender.RunWorkerAsync();
+            }
             Display_graphs();
 
             Label_IP_address.Content = Server_name;
@@ -892,7 +895,7 @@ namespace ZaldeLix
         }
         private void Load_battery_info()
         {
-            // The setter takes the charge from Power, for estimated_charge_remaining in windows_info.
+            // The charge in percent, for estimated_charge_remaining in windows_info.
             Battery_power_percent = Power.BatteryLifePercent * 100;
 
             ManagementObjectSearcher WmiSerachPattern = new ManagementObjectSearcher("SELECT * FROM Win32_Battery");
@@ -928,7 +931,10 @@ namespace ZaldeLix
                 {
                     Time_to_full_charge = WmiDriveModel["TimeToFullCharge"];
                 }
+                WmiDriveModel.Dispose();
             }
+            WmiSerachResult.Dispose();
+            WmiSerachPattern.Dispose();
         }
 
         private void Load_Creditials()
@@ -1054,7 +1060,7 @@ namespace ZaldeLix
                 Network_graph_vertical_lines[Iterator].X2 = (Iterator + 1) * Graph_line_horizontal_offset;
                 CPU_graph_vertical_lines[Iterator].Y2 = Canvas_CPU_RAM_graph_grid.Height;
                 Harddisk_graph_vertical_lines[Iterator].Y2 = Canvas_harddisk_graph_grid.Height;
-                Network_graph_vertical_lines[Iterator].Y2 = Canvas_harddisk_graph_grid.Height;
+                Network_graph_vertical_lines[Iterator].Y2 = Canvas_network_graph_grid.Height;
                 CPU_graph_vertical_lines[Iterator].StrokeThickness = 1;
                 Harddisk_graph_vertical_lines[Iterator].StrokeThickness = 1;
                 Network_graph_vertical_lines[Iterator].StrokeThickness = 1;

@@ -19,8 +19,8 @@ namespace ZaldeLix
         }
 
         /// <summary>
-        /// Saves the form to the per-user registry key and the debug address to application
-        /// settings, then closes with a true result.
+        /// Saves the form to the per-user registry key and the debug mode and address to
+        /// application settings, then closes with a true result.
         /// </summary>
         private void Button_OK_Click(object sender, RoutedEventArgs e)
         {
@@ -41,8 +41,9 @@ namespace ZaldeLix
             Registry.SetValue("HKEY_CURRENT_USER\\Software\\Brilerix\\System_agent", "ShowNetworkUploadInfo", CheckBox_network_upload_info.IsChecked);
             
             Properties.Settings.Default.Debug_URI = TextBox_URI.Text;
-            // Save also persists the Debug flag, which the checkbox handlers change only in
-            // memory.
+            // The Debug flag is taken from the checkbox here only, so that closing the window
+            // without OK leaves it as it was.
+            Properties.Settings.Default.Debug = CheckBox_Enable_Debug_mode.IsChecked == true;
             Properties.Settings.Default.Save();
             // Closes the window and makes ShowDialog return true; this throws if the window was
             // not opened with ShowDialog.
@@ -65,8 +66,7 @@ namespace ZaldeLix
                 TextBox_URI.Text = Properties.Settings.Default.Debug_URI.ToString();
             }
 
-            // Setting this to true raises the Checked handler, which reapplies the same Debug
-            // value.
+            // Setting this to true raises the Checked handler, which enables the address box.
             CheckBox_Enable_Debug_mode.IsChecked = Properties.Settings.Default.Debug;
 
             Methods m = new Methods();
@@ -138,14 +138,11 @@ namespace ZaldeLix
         private void CheckBox_Enable_Debug_mode_checked_event(object sender, RoutedEventArgs e)
         {
             TextBox_URI.IsEnabled = true;
-            // Kept in memory only and written out when OK calls Save.
-            ZaldeLix.Properties.Settings.Default.Debug = true;
         }
 
         private void CheckBox_Enable_Debug_mode_unchecked(object sender, RoutedEventArgs e)
         {
             TextBox_URI.IsEnabled = false;
-            ZaldeLix.Properties.Settings.Default.Debug = false;
         }
     }
 }
