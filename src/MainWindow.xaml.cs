@@ -510,7 +510,7 @@ namespace ZaldeLix
         // Thread methods
         private void Data_sender_do_work(object sender, DoWorkEventArgs e)
         {
-            String Network_Download_Now_Each_Interface = null;
+            String Network_traffic_each_interface = null;
 
             HTTP_web_request = (HttpWebRequest)WebRequest.Create(IP_address);
 
@@ -519,51 +519,51 @@ namespace ZaldeLix
                 First_send = false;
             }
 
-            String Outgoing_XML = null;
+            String Outgoing_form_data = null;
 
-            Outgoing_XML += "secret=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Secret_key);
-            Outgoing_XML += "&petname=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Server_petname);
-            Outgoing_XML += "&email=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Contact_e_mail);
-            Outgoing_XML += "&agent_version=" + Uri.EscapeDataString(System.Windows.Forms.Application.ProductVersion);
-            Outgoing_XML += "&company=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Company_name);
-            Outgoing_XML += "&host=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Server_host);
-            Outgoing_XML += "&cpu=" + Uri.EscapeDataString(To_Base_64("{\"cpu_used\": " + Fix_decimal_point(CPU_last_value) + ", \"cpu_user\": 0, \"cpu_system\": " + Fix_decimal_point(CPU_last_value) + ", \"cpu_free\": " + Fix_decimal_point(100 - CPU_last_value) + "}"));
+            Outgoing_form_data += "secret=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Secret_key);
+            Outgoing_form_data += "&petname=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Server_petname);
+            Outgoing_form_data += "&email=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Contact_e_mail);
+            Outgoing_form_data += "&agent_version=" + Uri.EscapeDataString(System.Windows.Forms.Application.ProductVersion);
+            Outgoing_form_data += "&company=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Company_name);
+            Outgoing_form_data += "&host=" + Uri.EscapeDataString(ZaldeLix.Properties.Settings.Default.Server_host);
+            Outgoing_form_data += "&cpu=" + Uri.EscapeDataString(To_Base_64("{\"cpu_used\": " + Fix_decimal_point(CPU_last_value) + ", \"cpu_user\": 0, \"cpu_system\": " + Fix_decimal_point(CPU_last_value) + ", \"cpu_free\": " + Fix_decimal_point(100 - CPU_last_value) + "}"));
 
-            Outgoing_XML += "&server_uptime=" + Uri.EscapeDataString(Format_time_to_Brilerix_format(Get_server_uptime()));
+            Outgoing_form_data += "&server_uptime=" + Uri.EscapeDataString(Format_time_to_Brilerix_format(Get_server_uptime()));
 
-            Outgoing_XML += "&memory=" + Uri.EscapeDataString(To_Base_64("{\"mem_used\": " + Fix_decimal_point(RAM_last_value) + ", \"mem_user\": 0, \"mem_system\": " + Fix_decimal_point(RAM_last_value) + ", \"mem_free\": " + Fix_decimal_point(100 - RAM_last_value) + "}"));
+            Outgoing_form_data += "&memory=" + Uri.EscapeDataString(To_Base_64("{\"mem_used\": " + Fix_decimal_point(RAM_last_value) + ", \"mem_user\": 0, \"mem_system\": " + Fix_decimal_point(RAM_last_value) + ", \"mem_free\": " + Fix_decimal_point(100 - RAM_last_value) + "}"));
 
-            Outgoing_XML += "&loadavg=" + Uri.EscapeDataString(To_Base_64("{\"load_one\": 0, \"load_five\": 0, \"load_fifteen\": 0}"));
+            Outgoing_form_data += "&loadavg=" + Uri.EscapeDataString(To_Base_64("{\"load_one\": 0, \"load_five\": 0, \"load_fifteen\": 0}"));
 
-            Outgoing_XML += "&OS=" + Uri.EscapeDataString(To_Base_64("{\"version\": (\"" + Operation_system_version + "\",\"" + Operation_system_architecture + "\"),\"cpu_cores\": " + CPU_cores + ",\"machine\": \"" + CPU_architecture + "\",\"processor\": \"" + CPU_type + "\",\"platform\": \"" + Platform + "\"}"));
+            Outgoing_form_data += "&OS=" + Uri.EscapeDataString(To_Base_64("{\"version\": (\"" + Operation_system_version + "\",\"" + Operation_system_architecture + "\"),\"cpu_cores\": " + CPU_cores + ",\"machine\": \"" + CPU_architecture + "\",\"processor\": \"" + CPU_type + "\",\"platform\": \"" + Platform + "\"}"));
 
-            Outgoing_XML += "&windows_info=" + Uri.EscapeDataString(To_Base_64("{\"battery_status\": " + Battery_status + ", \"design_capacity\": " + Design_capacity + ", \"estimated_charge_remaining\": " + Battery_power_percent + ",\"estimated_run_time\": " + Estimated_run_time + ",\"full_charge_capacity\": " + Full_charge_capacity + ",\"time_on_battery\": " + Time_on_battery + ",\"time_to_full_charge\": " + Time_to_full_charge + "}"));;
+            Outgoing_form_data += "&windows_info=" + Uri.EscapeDataString(To_Base_64("{\"battery_status\": " + Battery_status + ", \"design_capacity\": " + Design_capacity + ", \"estimated_charge_remaining\": " + Battery_power_percent + ",\"estimated_run_time\": " + Estimated_run_time + ",\"full_charge_capacity\": " + Full_charge_capacity + ",\"time_on_battery\": " + Time_on_battery + ",\"time_to_full_charge\": " + Time_to_full_charge + "}"));
 
-            Outgoing_XML += "&networktraffic=";
-            Network_Download_Now_Each_Interface += "{";
+            Outgoing_form_data += "&networktraffic=";
+            Network_traffic_each_interface += "{";
             for (uint Network_interface_ID = 0; Network_interface_ID < Network_instances.Length; Network_interface_ID++)
             {
                 if (Network_Download_Last_values.Count > 0 && Network_Upload_Last_values.Count > 0)
                 {
                     try
                     {
-                         Network_Download_Now_Each_Interface = Network_Download_Now_Each_Interface + "'en" + Network_interface_ID + "': (" + (uint)Network_Download_Last_values[(int)Network_interface_ID] + ", " + (uint)Network_Upload_Last_values[(int)Network_interface_ID] + "), ";
+                         Network_traffic_each_interface = Network_traffic_each_interface + "'en" + Network_interface_ID + "': (" + (uint)Network_Download_Last_values[(int)Network_interface_ID] + ", " + (uint)Network_Upload_Last_values[(int)Network_interface_ID] + "), ";
                     }
                     catch
                     {
-                         Network_Download_Now_Each_Interface += "'en" + Network_interface_ID + "': (0, 0), ";
+                         Network_traffic_each_interface += "'en" + Network_interface_ID + "': (0, 0), ";
                     }
                 }
                 else
                 {
-                     Network_Download_Now_Each_Interface += "'en" + Network_interface_ID + "': (0, 0), ";
+                     Network_traffic_each_interface += "'en" + Network_interface_ID + "': (0, 0), ";
                 }
             }
-             Network_Download_Now_Each_Interface += "'all': (" + (uint)Network_Download_Last_value_all + ", " + (uint)Network_Upload_Last_value_all + ")}";
+             Network_traffic_each_interface += "'all': (" + (uint)Network_Download_Last_value_all + ", " + (uint)Network_Upload_Last_value_all + ")}";
 
-            Outgoing_XML += Uri.EscapeDataString(To_Base_64(Network_Download_Now_Each_Interface));
+            Outgoing_form_data += Uri.EscapeDataString(To_Base_64(Network_traffic_each_interface));
 
-            byte[] Data_Bytes = System.Text.Encoding.UTF8.GetBytes(Outgoing_XML);
+            byte[] Data_Bytes = System.Text.Encoding.UTF8.GetBytes(Outgoing_form_data);
 
             HTTP_web_request.Method = "POST";
             HTTP_web_request.ContentType = "application/x-www-form-urlencoded";
@@ -580,11 +580,11 @@ namespace ZaldeLix
                 // Verify the request response
                 using (WebResponse HTTP_web_response = HTTP_web_request.GetResponse())
                 {
-                    // Stream the response into an XML document
-                    Stream Request_stream = HTTP_web_response.GetResponseStream();
-                    StreamReader Response_stream = new StreamReader(Request_stream);
-                    String Incoming_xml = Response_stream.ReadToEnd();
-                    switch (Incoming_xml)
+                    // Read the response, a plain-text command
+                    Stream Response_stream = HTTP_web_response.GetResponseStream();
+                    StreamReader Response_reader = new StreamReader(Response_stream);
+                    String Incoming_text = Response_reader.ReadToEnd();
+                    switch (Incoming_text)
                     {
                         case "streaming off":
                             if (!Timer_Streaming_Timeout.IsEnabled)
@@ -624,8 +624,8 @@ namespace ZaldeLix
                     }
 
                     // Close connection to stream and server
+                    Response_reader.Close();
                     Response_stream.Close();
-                    Request_stream.Close();
                     HTTP_web_response.Close();
                 }
             }
