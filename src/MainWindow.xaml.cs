@@ -901,37 +901,37 @@ namespace ZaldeLix
             ManagementObjectSearcher WmiSerachPattern = new ManagementObjectSearcher("SELECT * FROM Win32_Battery");
             ManagementObjectCollection WmiSerachResult = WmiSerachPattern.Get();
 
-            foreach (ManagementObject WmiDriveModel in WmiSerachResult)
+            foreach (ManagementObject WmiBattery in WmiSerachResult)
             {
-                if (WmiDriveModel["BatteryStatus"] != null)
+                if (WmiBattery["BatteryStatus"] != null)
                 {
-                    Battery_status = WmiDriveModel["BatteryStatus"];
+                    Battery_status = WmiBattery["BatteryStatus"];
                 }
 
-                if (WmiDriveModel["DesignCapacity"] != null)
+                if (WmiBattery["DesignCapacity"] != null)
                 {
-                    Design_capacity = WmiDriveModel["DesignCapacity"];
+                    Design_capacity = WmiBattery["DesignCapacity"];
                 }
 
-                if (WmiDriveModel["EstimatedRunTime"] != null)
+                if (WmiBattery["EstimatedRunTime"] != null)
                 {
-                    Estimated_run_time = WmiDriveModel["EstimatedRunTime"];
+                    Estimated_run_time = WmiBattery["EstimatedRunTime"];
                 }
 
-                if (WmiDriveModel["FullChargeCapacity"] != null)
+                if (WmiBattery["FullChargeCapacity"] != null)
                 {
-                    Full_charge_capacity = WmiDriveModel["FullChargeCapacity"];
+                    Full_charge_capacity = WmiBattery["FullChargeCapacity"];
                 }
 
-                if (WmiDriveModel["TimeOnBattery"] != null)
+                if (WmiBattery["TimeOnBattery"] != null)
                 {
-                    Time_on_battery = WmiDriveModel["TimeOnBattery"];
+                    Time_on_battery = WmiBattery["TimeOnBattery"];
                 }
-                if (WmiDriveModel["TimeToFullCharge"] != null)
+                if (WmiBattery["TimeToFullCharge"] != null)
                 {
-                    Time_to_full_charge = WmiDriveModel["TimeToFullCharge"];
+                    Time_to_full_charge = WmiBattery["TimeToFullCharge"];
                 }
-                WmiDriveModel.Dispose();
+                WmiBattery.Dispose();
             }
             WmiSerachResult.Dispose();
             WmiSerachPattern.Dispose();
