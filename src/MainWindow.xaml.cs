@@ -1070,10 +1070,10 @@ namespace ZaldeLix
             }
 
             // Výplně grafů
-            SolidColorBrush[] Brush = new SolidColorBrush[2];
-            for (uint Iterator = 0; Iterator < Brush.Length; Iterator++)
+            SolidColorBrush[] CPU_RAM_fill = new SolidColorBrush[2];
+            for (uint Iterator = 0; Iterator < CPU_RAM_fill.Length; Iterator++)
             {
-                Brush[Iterator] = new SolidColorBrush();
+                CPU_RAM_fill[Iterator] = new SolidColorBrush();
             }
 
             SolidColorBrush[] Disk_fill = new SolidColorBrush[2];
@@ -1088,8 +1088,8 @@ namespace ZaldeLix
                 Network_fill[Iterator] = new SolidColorBrush();
             }
 
-            Brush[0].Color = Color.FromArgb((byte)127, (byte)43, (byte)202, (byte)70);
-            Brush[1].Color = Color.FromArgb((byte)127, (byte)34, (byte)156, (byte)228);
+            CPU_RAM_fill[0].Color = Color.FromArgb((byte)127, (byte)43, (byte)202, (byte)70);
+            CPU_RAM_fill[1].Color = Color.FromArgb((byte)127, (byte)34, (byte)156, (byte)228);
 
             Disk_fill[0].Color = Color.FromArgb((byte)127, (byte)128, (byte)49, (byte)167);
             Disk_fill[1].Color = Color.FromArgb((byte)127, (byte)145, (byte)131, (byte)46);
@@ -1102,8 +1102,8 @@ namespace ZaldeLix
             Canvas_harddisk_graph.Children.Clear();
             Canvas_network_graph.Children.Clear();
 
-            PointCollection Point_Collection1 = new PointCollection();
-            PointCollection Point_Collection2 = new PointCollection();
+            PointCollection Point_RAM_Collection = new PointCollection();
+            PointCollection Point_CPU_Collection = new PointCollection();
 
             PointCollection[] Point_Harddisk_Collections = new PointCollection[2];
             for (uint Disk_ID = 0; Disk_ID < Point_Harddisk_Collections.Length; Disk_ID++ )
@@ -1117,8 +1117,8 @@ namespace ZaldeLix
             {
                 for (uint Iterator = 0; Iterator < 150; Iterator++)
                 {
-                    Point_Collection1.Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_CPU_RAM_graph_grid.Height - (Canvas_CPU_RAM_graph_grid.Height / 100 * RAM_Array_Streaming_On_Sorted[Iterator])));
-                    Point_Collection2.Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_CPU_RAM_graph_grid.Height - (Canvas_CPU_RAM_graph_grid.Height / 100 * CPU_Array_Streaming_On_Sorted[Iterator])));
+                    Point_RAM_Collection.Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_CPU_RAM_graph_grid.Height - (Canvas_CPU_RAM_graph_grid.Height / 100 * RAM_Array_Streaming_On_Sorted[Iterator])));
+                    Point_CPU_Collection.Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_CPU_RAM_graph_grid.Height - (Canvas_CPU_RAM_graph_grid.Height / 100 * CPU_Array_Streaming_On_Sorted[Iterator])));
 
                     Point_Harddisk_Collections[0].Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_harddisk_graph_grid.Height - (Canvas_harddisk_graph_grid.Height / ZaldeLix.Properties.Settings.Default.Harddisk_maximum_read * Harddisk_Array_read_Streaming_On_Sorted[Iterator])));
                     Point_Harddisk_Collections[1].Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_harddisk_graph_grid.Height - (Canvas_harddisk_graph_grid.Height / ZaldeLix.Properties.Settings.Default.Harddisk_maximum_write * Harddisk_Array_write_Streaming_On_Sorted[Iterator])));
@@ -1131,8 +1131,8 @@ namespace ZaldeLix
             {
                 for (uint Iterator = 0; Iterator < 20; Iterator++)
                 {
-                    Point_Collection1.Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_CPU_RAM_graph_grid.Height - (Canvas_CPU_RAM_graph_grid.Height / 100 * RAM_Array_Streaming_Off_Sorted[Iterator])));
-                    Point_Collection2.Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_CPU_RAM_graph_grid.Height - (Canvas_CPU_RAM_graph_grid.Height / 100 * CPU_Array_Streaming_Off_Sorted[Iterator])));
+                    Point_RAM_Collection.Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_CPU_RAM_graph_grid.Height - (Canvas_CPU_RAM_graph_grid.Height / 100 * RAM_Array_Streaming_Off_Sorted[Iterator])));
+                    Point_CPU_Collection.Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_CPU_RAM_graph_grid.Height - (Canvas_CPU_RAM_graph_grid.Height / 100 * CPU_Array_Streaming_Off_Sorted[Iterator])));
 
                     Point_Harddisk_Collections[0].Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_harddisk_graph_grid.Height - (Canvas_harddisk_graph_grid.Height / ZaldeLix.Properties.Settings.Default.Harddisk_maximum_read * Harddisk_Array_read_Streaming_Off_Sorted[Iterator])));
                     Point_Harddisk_Collections[1].Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_harddisk_graph_grid.Height - (Canvas_harddisk_graph_grid.Height / ZaldeLix.Properties.Settings.Default.Harddisk_maximum_write * Harddisk_Array_write_Streaming_Off_Sorted[Iterator])));
@@ -1141,8 +1141,8 @@ namespace ZaldeLix
                     Point_Network_Collections[1].Add(new Point((Iterator * this.Graph_line_horizontal_offset), Canvas_network_graph_grid.Height - (Canvas_network_graph_grid.Height / ZaldeLix.Properties.Settings.Default.Network_maximum_upload * Network_Array_upload_Streaming_Off_Sorted[Iterator])));
                 }
             }
-            Point_Collection1.Add(new Point(Canvas_CPU_RAM_graph_grid.Width, Canvas_CPU_RAM_graph_grid.Height));
-            Point_Collection2.Add(new Point(Canvas_CPU_RAM_graph_grid.Width, Canvas_CPU_RAM_graph_grid.Height));
+            Point_RAM_Collection.Add(new Point(Canvas_CPU_RAM_graph_grid.Width, Canvas_CPU_RAM_graph_grid.Height));
+            Point_CPU_Collection.Add(new Point(Canvas_CPU_RAM_graph_grid.Width, Canvas_CPU_RAM_graph_grid.Height));
 
             Point_Harddisk_Collections[0].Add(new Point(Canvas_harddisk_graph_grid.Width, Canvas_harddisk_graph_grid.Height));
             Point_Harddisk_Collections[1].Add(new Point(Canvas_harddisk_graph_grid.Width, Canvas_harddisk_graph_grid.Height));
@@ -1150,8 +1150,8 @@ namespace ZaldeLix
             Point_Network_Collections[0].Add(new Point(Canvas_network_graph_grid.Width, Canvas_network_graph_grid.Height));
             Point_Network_Collections[1].Add(new Point(Canvas_network_graph_grid.Width, Canvas_network_graph_grid.Height));
 
-            Point_Collection1.Add(new Point(0, Canvas_CPU_RAM_graph_grid.Height));
-            Point_Collection2.Add(new Point(0, Canvas_CPU_RAM_graph_grid.Height));
+            Point_RAM_Collection.Add(new Point(0, Canvas_CPU_RAM_graph_grid.Height));
+            Point_CPU_Collection.Add(new Point(0, Canvas_CPU_RAM_graph_grid.Height));
 
             Point_Harddisk_Collections[0].Add(new Point(0, Canvas_harddisk_graph.Height));
             Point_Harddisk_Collections[1].Add(new Point(0, Canvas_harddisk_graph.Height));
@@ -1170,8 +1170,8 @@ namespace ZaldeLix
             for (uint Network_adapter_ID = 0; Network_adapter_ID < Canvas_Network_bottom_top.Length; Network_adapter_ID++)
                 Canvas_Network_bottom_top[Network_adapter_ID] = new Polygon();
 
-            Canvas_CPU_RAM_bottom.Points = Point_Collection1;
-            Canvas_CPU_RAM_top.Points = Point_Collection2;
+            Canvas_CPU_RAM_bottom.Points = Point_RAM_Collection;
+            Canvas_CPU_RAM_top.Points = Point_CPU_Collection;
 
             Canvas_Harddisk_bottom_top[0].Points = Point_Harddisk_Collections[0];
             Canvas_Harddisk_bottom_top[1].Points = Point_Harddisk_Collections[1];
@@ -1179,8 +1179,8 @@ namespace ZaldeLix
             Canvas_Network_bottom_top[0].Points = Point_Network_Collections[0];
             Canvas_Network_bottom_top[1].Points = Point_Network_Collections[1];
 
-            Canvas_CPU_RAM_bottom.Fill = Brush[0];
-            Canvas_CPU_RAM_top.Fill = Brush[1];
+            Canvas_CPU_RAM_bottom.Fill = CPU_RAM_fill[0];
+            Canvas_CPU_RAM_top.Fill = CPU_RAM_fill[1];
 
             Canvas_Harddisk_bottom_top[0].Fill = Disk_fill[0];
             Canvas_Harddisk_bottom_top[1].Fill = Disk_fill[1];
