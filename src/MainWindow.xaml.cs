@@ -1010,7 +1010,7 @@ namespace ZaldeLix
             for (uint Iterator = 0; Iterator < CPU_graph_horizontal_lines.Length; Iterator++)
             {
                 CPU_graph_horizontal_lines[Iterator] = new Line();
-                CPU_graph_horizontal_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb((byte)217, (byte)217, (byte)217));
+                CPU_graph_horizontal_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb(217, 217, 217));
                 CPU_graph_horizontal_lines[Iterator].X1 = 0;
                 CPU_graph_horizontal_lines[Iterator].Y1 = (Iterator + 1) * Graph_line_vertical_offset;
                 CPU_graph_horizontal_lines[Iterator].X2 = Canvas_CPU_RAM_graph_grid.Width;
@@ -1021,7 +1021,7 @@ namespace ZaldeLix
             for (uint Iterator = 0; Iterator < Harddisk_graph_horizontal_lines.Length; Iterator++)
             {
                 Harddisk_graph_horizontal_lines[Iterator] = new Line();
-                Harddisk_graph_horizontal_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb((byte)217, (byte)217, (byte)217));
+                Harddisk_graph_horizontal_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb(217, 217, 217));
                 Harddisk_graph_horizontal_lines[Iterator].X1 = 0;
                 Harddisk_graph_horizontal_lines[Iterator].Y1 = (Iterator + 1) * Graph_line_vertical_offset;
                 Harddisk_graph_horizontal_lines[Iterator].X2 = Canvas_harddisk_graph_grid.Width;
@@ -1032,7 +1032,7 @@ namespace ZaldeLix
             for (uint Iterator = 0; Iterator < Network_graph_horizontal_lines.Length; Iterator++)
             {
                 Network_graph_horizontal_lines[Iterator] = new Line();
-                Network_graph_horizontal_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb((byte)217, (byte)217, (byte)217));
+                Network_graph_horizontal_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb(217, 217, 217));
                 Network_graph_horizontal_lines[Iterator].X1 = 0;
                 Network_graph_horizontal_lines[Iterator].Y1 = (Iterator + 1) * Graph_line_vertical_offset;
                 Network_graph_horizontal_lines[Iterator].X2 = Canvas_network_graph_grid.Width;
@@ -1046,9 +1046,9 @@ namespace ZaldeLix
                 CPU_graph_vertical_lines[Iterator] = new Line();
                 Harddisk_graph_vertical_lines[Iterator] = new Line();
                 Network_graph_vertical_lines[Iterator] = new Line();
-                CPU_graph_vertical_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb((byte)217, (byte)217, (byte)217));
-                Harddisk_graph_vertical_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb((byte)217, (byte)217, (byte)217));
-                Network_graph_vertical_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb((byte)217, (byte)217, (byte)217));
+                CPU_graph_vertical_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb(217, 217, 217));
+                Harddisk_graph_vertical_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb(217, 217, 217));
+                Network_graph_vertical_lines[Iterator].Stroke = new SolidColorBrush(Color.FromRgb(217, 217, 217));
                 CPU_graph_vertical_lines[Iterator].X1 = (Iterator + 1) * Graph_line_horizontal_offset;
                 Harddisk_graph_vertical_lines[Iterator].X1 = (Iterator + 1) * Graph_line_horizontal_offset;
                 Network_graph_vertical_lines[Iterator].X1 = (Iterator + 1) * Graph_line_horizontal_offset;
@@ -1088,14 +1088,14 @@ namespace ZaldeLix
                 Network_fill[Iterator] = new SolidColorBrush();
             }
 
-            CPU_RAM_fill[0].Color = Color.FromArgb((byte)127, (byte)43, (byte)202, (byte)70);
-            CPU_RAM_fill[1].Color = Color.FromArgb((byte)127, (byte)34, (byte)156, (byte)228);
+            CPU_RAM_fill[0].Color = Color.FromArgb(127, 43, 202, 70);
+            CPU_RAM_fill[1].Color = Color.FromArgb(127, 34, 156, 228);
 
-            Disk_fill[0].Color = Color.FromArgb((byte)127, (byte)128, (byte)49, (byte)167);
-            Disk_fill[1].Color = Color.FromArgb((byte)127, (byte)145, (byte)131, (byte)46);
+            Disk_fill[0].Color = Color.FromArgb(127, 128, 49, 167);
+            Disk_fill[1].Color = Color.FromArgb(127, 145, 131, 46);
 
-            Network_fill[0].Color = Color.FromArgb((byte)127, (byte)217, (byte)75, (byte)107);
-            Network_fill[1].Color = Color.FromArgb((byte)127, (byte)72, (byte)146, (byte)210);
+            Network_fill[0].Color = Color.FromArgb(127, 217, 75, 107);
+            Network_fill[1].Color = Color.FromArgb(127, 72, 146, 210);
 
             // Házení
             Canvas_CPU_RAM_graph.Children.Clear();
