@@ -658,9 +658,7 @@ namespace ZaldeLix
 
         private String Fix_decimal_point(double Value)
         {
-            string converted = Value.ToString();
-            return converted.Replace(",", ".");
-
+            return Value.ToString().Replace(",", ".");
         }
 
         private void Sending_toggle(Boolean Stop = false)
@@ -753,14 +751,12 @@ namespace ZaldeLix
         }
         private double Get_server_uptime()
         {
-            double Server_uptime_value = Get_counter_value(Server_uptime, "System", "System Up Time", null);
-            return Server_uptime_value;
+            return Get_counter_value(Server_uptime, "System", "System Up Time", null);
         }
 
         private String To_Base_64(String Text)
         {
-            var Text_encoded = Encoding.UTF8.GetBytes(Text);
-            return System.Convert.ToBase64String(Text_encoded);
+            return System.Convert.ToBase64String(Encoding.UTF8.GetBytes(Text));
         }
 
         //Timer methods
@@ -1452,7 +1448,7 @@ namespace ZaldeLix
             CPU_last_value = CPU;
 
             ProgressBar_CPU.Value = CPU;
-            Label_CPU.Content = ""+(uint)CPU + " %";
+            Label_CPU.Content = (uint)CPU + " %";
             Label_CPU__RAM_Peak.Content = "Peak CPU: " + ZaldeLix.Properties.Settings.Default.CPU_maximum + " %";
 
             if (CPU < 25)
