@@ -1155,61 +1155,61 @@ namespace ZaldeLix
             Point_Network_Collections[0].Add(new Point(0, Canvas_network_graph.Height));
             Point_Network_Collections[1].Add(new Point(0, Canvas_network_graph.Height));
 
-            Polygon Canvas_CPU_RAM_bottom = new Polygon();
-            Polygon Canvas_CPU_RAM_top = new Polygon();
+            Polygon Polygon_CPU_RAM_bottom = new Polygon();
+            Polygon Polygon_CPU_RAM_top = new Polygon();
 
-            Polygon[] Canvas_Harddisk_bottom_top = new Polygon[2];
-            for (uint Disk_ID = 0; Disk_ID < Canvas_Harddisk_bottom_top.Length; Disk_ID++)
-                Canvas_Harddisk_bottom_top[Disk_ID] = new Polygon();
+            Polygon[] Polygon_Harddisk_bottom_top = new Polygon[2];
+            for (uint Disk_ID = 0; Disk_ID < Polygon_Harddisk_bottom_top.Length; Disk_ID++)
+                Polygon_Harddisk_bottom_top[Disk_ID] = new Polygon();
 
-            Polygon[] Canvas_Network_bottom_top = new Polygon[2];
-            for (uint Network_adapter_ID = 0; Network_adapter_ID < Canvas_Network_bottom_top.Length; Network_adapter_ID++)
-                Canvas_Network_bottom_top[Network_adapter_ID] = new Polygon();
+            Polygon[] Polygon_Network_bottom_top = new Polygon[2];
+            for (uint Network_adapter_ID = 0; Network_adapter_ID < Polygon_Network_bottom_top.Length; Network_adapter_ID++)
+                Polygon_Network_bottom_top[Network_adapter_ID] = new Polygon();
 
-            Canvas_CPU_RAM_bottom.Points = Point_RAM_Collection;
-            Canvas_CPU_RAM_top.Points = Point_CPU_Collection;
+            Polygon_CPU_RAM_bottom.Points = Point_RAM_Collection;
+            Polygon_CPU_RAM_top.Points = Point_CPU_Collection;
 
-            Canvas_Harddisk_bottom_top[0].Points = Point_Harddisk_Collections[0];
-            Canvas_Harddisk_bottom_top[1].Points = Point_Harddisk_Collections[1];
+            Polygon_Harddisk_bottom_top[0].Points = Point_Harddisk_Collections[0];
+            Polygon_Harddisk_bottom_top[1].Points = Point_Harddisk_Collections[1];
 
-            Canvas_Network_bottom_top[0].Points = Point_Network_Collections[0];
-            Canvas_Network_bottom_top[1].Points = Point_Network_Collections[1];
+            Polygon_Network_bottom_top[0].Points = Point_Network_Collections[0];
+            Polygon_Network_bottom_top[1].Points = Point_Network_Collections[1];
 
-            Canvas_CPU_RAM_bottom.Fill = CPU_RAM_fill[0];
-            Canvas_CPU_RAM_top.Fill = CPU_RAM_fill[1];
+            Polygon_CPU_RAM_bottom.Fill = CPU_RAM_fill[0];
+            Polygon_CPU_RAM_top.Fill = CPU_RAM_fill[1];
 
-            Canvas_Harddisk_bottom_top[0].Fill = Disk_fill[0];
-            Canvas_Harddisk_bottom_top[1].Fill = Disk_fill[1];
+            Polygon_Harddisk_bottom_top[0].Fill = Disk_fill[0];
+            Polygon_Harddisk_bottom_top[1].Fill = Disk_fill[1];
 
-            Canvas_Network_bottom_top[0].Fill = Network_fill[0];
-            Canvas_Network_bottom_top[1].Fill = Network_fill[1];
+            Polygon_Network_bottom_top[0].Fill = Network_fill[0];
+            Polygon_Network_bottom_top[1].Fill = Network_fill[1];
 
-            Canvas_CPU_RAM_bottom.Width = Canvas_CPU_RAM_graph_grid.Width;
-            Canvas_CPU_RAM_top.Width = Canvas_CPU_RAM_graph_grid.Width;
+            Polygon_CPU_RAM_bottom.Width = Canvas_CPU_RAM_graph_grid.Width;
+            Polygon_CPU_RAM_top.Width = Canvas_CPU_RAM_graph_grid.Width;
 
-            Canvas_Harddisk_bottom_top[0].Width = Canvas_harddisk_graph_grid.Width;
-            Canvas_Harddisk_bottom_top[1].Width = Canvas_harddisk_graph_grid.Width;
+            Polygon_Harddisk_bottom_top[0].Width = Canvas_harddisk_graph_grid.Width;
+            Polygon_Harddisk_bottom_top[1].Width = Canvas_harddisk_graph_grid.Width;
 
-            Canvas_Network_bottom_top[0].Width = Canvas_network_graph_grid.Width;
-            Canvas_Network_bottom_top[1].Width = Canvas_network_graph_grid.Width;
+            Polygon_Network_bottom_top[0].Width = Canvas_network_graph_grid.Width;
+            Polygon_Network_bottom_top[1].Width = Canvas_network_graph_grid.Width;
 
-            Canvas_CPU_RAM_bottom.Height = Canvas_CPU_RAM_graph_grid.Height;
-            Canvas_CPU_RAM_top.Height = Canvas_CPU_RAM_graph_grid.Height;
+            Polygon_CPU_RAM_bottom.Height = Canvas_CPU_RAM_graph_grid.Height;
+            Polygon_CPU_RAM_top.Height = Canvas_CPU_RAM_graph_grid.Height;
 
-            Canvas_Harddisk_bottom_top[0].Height = Canvas_harddisk_graph_grid.Height;
-            Canvas_Harddisk_bottom_top[1].Height = Canvas_harddisk_graph_grid.Height;
+            Polygon_Harddisk_bottom_top[0].Height = Canvas_harddisk_graph_grid.Height;
+            Polygon_Harddisk_bottom_top[1].Height = Canvas_harddisk_graph_grid.Height;
 
-            Canvas_Network_bottom_top[0].Height = Canvas_network_graph_grid.Height;
-            Canvas_Network_bottom_top[1].Height = Canvas_network_graph_grid.Height;
+            Polygon_Network_bottom_top[0].Height = Canvas_network_graph_grid.Height;
+            Polygon_Network_bottom_top[1].Height = Canvas_network_graph_grid.Height;
 
-            Canvas_CPU_RAM_graph.Children.Add(Canvas_CPU_RAM_bottom);
-            Canvas_CPU_RAM_graph.Children.Add(Canvas_CPU_RAM_top);
+            Canvas_CPU_RAM_graph.Children.Add(Polygon_CPU_RAM_bottom);
+            Canvas_CPU_RAM_graph.Children.Add(Polygon_CPU_RAM_top);
 
-            Canvas_harddisk_graph.Children.Add(Canvas_Harddisk_bottom_top[0]);
-            Canvas_harddisk_graph.Children.Add(Canvas_Harddisk_bottom_top[1]);
+            Canvas_harddisk_graph.Children.Add(Polygon_Harddisk_bottom_top[0]);
+            Canvas_harddisk_graph.Children.Add(Polygon_Harddisk_bottom_top[1]);
 
-            Canvas_network_graph.Children.Add(Canvas_Network_bottom_top[0]);
-            Canvas_network_graph.Children.Add(Canvas_Network_bottom_top[1]);
+            Canvas_network_graph.Children.Add(Polygon_Network_bottom_top[0]);
+            Canvas_network_graph.Children.Add(Polygon_Network_bottom_top[1]);
 
             System.Windows.Controls.Panel.SetZIndex(Canvas_CPU_RAM_graph, 1);
             System.Windows.Controls.Panel.SetZIndex(Canvas_harddisk_graph, 1);
